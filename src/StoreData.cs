@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using GoogleMobileAds.Api;
+
+/// <summary>
+/// Start and Update are empty, so attaching this component does nothing.
+/// </summary>
+public class StoreData : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
