@@ -167,9 +167,8 @@ public class Boxer : MonoBehaviour {
                 BoxContainer container = go.GetComponent<BoxContainer>();
                 container.col = j;
                 container.row = i;
-                // Every container gets the same index, the current box count, not its own grid
-                // position.
-                container.index = boxes.Count;
+                // Each container's index is its own grid position, as a bubble's is at creation.
+                container.index = i * maxCol + j;
                 container.boxManager = this;
                 containers.Add(container);
             }
