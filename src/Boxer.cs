@@ -201,7 +201,6 @@ public class Boxer : MonoBehaviour {
             }
 
 		} else {
-			isTouched = false;
 			Debug.Log ("Touch down but gesture null!!!");
 		}
     }
