@@ -14,9 +14,7 @@ public class GameTests : PlayerTests
 
         Assert.Contains("Score: 0\nTime: 030\nTarget: 50\n", screen);
         Assert.All(Board(screen), row => Assert.Matches("^(([A-F][1-4]|Xx) ){5}([A-F][1-4]|Xx)$", row));
-        for (int column = 0; column < 6; column++)
-            for (int row = 0; row < 7; row++)
-                Assert.Equal((column, row), (Program.BoxAt(column, row).col, Program.BoxAt(column, row).row));
+        AssertEachBubbleKnowsItsCell();
         Assert.All(Find<Boxer>().containers, c => Assert.Equal(c.row * 6 + c.col, c.index));
     }
 
@@ -39,19 +37,15 @@ public class GameTests : PlayerTests
         Assert.Empty(Object.FindObjectsOfType<LineRenderer>());
         Assert.Equal(42, Object.FindObjectsOfType<Box>().Length);
         Assert.All(Board(refilled), row => Assert.Equal(6, row.Split(' ').Count(cell => cell != "..")));
-        for (int column = 0; column < 6; column++)
-            for (int row = 0; row < 7; row++)
-                Assert.Equal((column, row), (Program.BoxAt(column, row).col, Program.BoxAt(column, row).row));
+        AssertEachBubbleKnowsItsCell();
     }
 
     [Fact]
     public void DragOverEmptySpaceLeavesTheNextPathWorking()
     {
         Run("tap Start", "press 9,9", "move 9,8", "release");
-        Paint(0, 6, "A1");
-        Paint(1, 6, "A2");
 
-        Assert.Contains("Score: 3\n", Run("press 0,6", "move 1,6", "release"));
+        Assert.Contains("Score: 3\n", ScorePathOfThree());
     }
 
     [Fact]
@@ -113,9 +107,7 @@ public class GameTests : PlayerTests
     public void RoundEndingShortOfTheTargetIsGameOverWithTheBestScoreSaved()
     {
         Run("tap Start");
-        Paint(0, 6, "A1");
-        Paint(1, 6, "A2");
-        Run("press 0,6", "move 1,6", "release");
+        ScorePathOfThree();
         string lastSeconds = Run("wait 27");
         Assert.Matches("Time: 00[1-4] \\(red\\)", lastSeconds);
         Assert.Contains("alarm", lastSeconds);
@@ -135,9 +127,8 @@ public class GameTests : PlayerTests
     public void SecondChancePlaysTheVideoAndGoesOnForFifteenSecondsOncePerRun()
     {
         Run("tap Start");
-        Paint(0, 6, "A1");
-        Paint(1, 6, "A2");
-        Run("press 0,6", "move 1,6", "release", "wait 31");
+        ScorePathOfThree();
+        Run("wait 31");
         string resumed = Run("tap SecondChance");
         Assert.Contains("HandleRewardBasedVideoRewarded event received for 1 Reward", resumed);
         Assert.Contains("Score: 3\nTime: 015\nTarget: 50\nbuttons: Pause\n", resumed);
@@ -153,9 +144,7 @@ public class GameTests : PlayerTests
     {
         new SaveGame { HighScore = 120 }.Save();
         Run("tap Start");
-        Paint(0, 6, "A1");
-        Paint(1, 6, "A2");
-        Run("press 0,6", "move 1,6", "release");
+        ScorePathOfThree();
         string paused = Run("tap Pause");
         Assert.Contains("PS_Score: 3\nPS_BestScore: 120\n", paused);
         Assert.Contains("buttons: Pause, Resume, Sound [Sprites/SoundOn]\n", paused);
@@ -187,5 +176,20 @@ public class GameTests : PlayerTests
         {
             RewardBasedVideoAd.Instance.NoFill = false;
         }
+    }
+
+    static void AssertEachBubbleKnowsItsCell()
+    {
+        for (int column = 0; column < 6; column++)
+            for (int row = 0; row < 7; row++)
+                Assert.Equal((column, row), (Program.BoxAt(column, row).col, Program.BoxAt(column, row).row));
+    }
+
+    /// <summary>Drags the bottom-left bubble and its neighbour, painted A1 and A2, for 3 points.</summary>
+    static string ScorePathOfThree()
+    {
+        Paint(0, 6, "A1");
+        Paint(1, 6, "A2");
+        return Run("press 0,6", "move 1,6", "release");
     }
 }
