@@ -47,7 +47,7 @@ public static class Program
                 string[] cell = argument.Split(',');
                 if (cell.Length != 2 || !int.TryParse(cell[0], out int column) || !int.TryParse(cell[1], out int row))
                     return "A cell is given as COLUMN,ROW.\n";
-                Vector2 point = Camera.main.WorldToScreenPoint(Scenes.BoardOrigin + new Vector3(column, -0.99f * row, 0));
+                Vector2 point = Camera.main.WorldToScreenPoint(CellCentre(column, row));
                 if (words[0] == "press")
                 {
                     EasyTouch.Press(point);
@@ -94,10 +94,16 @@ public static class Program
             Engine.Step(Frame);
     }
 
+    /// <summary>World centre of a board cell: columns are 1 apart, rows 0.99 below each other.</summary>
+    static Vector3 CellCentre(int column, int row)
+    {
+        return Scenes.BoardOrigin + new Vector3(column, -0.99f * row, 0);
+    }
+
     /// <summary>The box at the centre of a board cell, or null.</summary>
     public static Box BoxAt(int column, int row)
     {
-        return Physics2D.OverlapPoint(Scenes.BoardOrigin + new Vector3(column, -0.99f * row, 0))?.GetComponent<Box>();
+        return Physics2D.OverlapPoint(CellCentre(column, row))?.GetComponent<Box>();
     }
 
     public static string Screen()

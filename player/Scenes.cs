@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public static readonly string[] Names = { "start", "game", "how to play" };
-    /// <summary>World centre of board cell (0, 0); columns are 1 apart, rows 0.99 below each other.</summary>
+    /// <summary>World centre of board cell (0, 0).</summary>
     public static readonly Vector3 BoardOrigin = new Vector3(-2.5f, 3, 0);
     public static int Current;
 
