@@ -292,7 +292,11 @@ public class Boxer : MonoBehaviour {
         // above the top, starting at -1 and going to -2, -3 as more bubbles in that column are
         // cleared.
         float[] backupCols = new float[6] { -1f, -1f, -1f, -1f, -1f, -1f };
-        foreach (Box box in path)
+        // The path is handed over and emptied at once, so a drag begun while these bubbles pop
+        // builds a path of its own.
+        List<Box> clearedPath = new List<Box>(path);
+        path.Clear();
+        foreach (Box box in clearedPath)
         {
             if(!destroy) {
                 box.HideCenterPoint();
@@ -319,10 +323,6 @@ public class Boxer : MonoBehaviour {
             yield return new WaitForSeconds(.02f);
             Destroy(box.gameObject);
         }
-
-        // The path is emptied only after every bubble has been handled, so it stays filled during
-        // the coroutine.
-        path.Clear();
     }
 
     public void AddPointToPath(Box box) {

@@ -38,6 +38,16 @@ public class GameTests : PlayerTests
         Assert.Equal(42, Object.FindObjectsOfType<Box>().Length);
         Assert.All(Board(refilled), row => Assert.Equal(6, row.Split(' ').Count(cell => cell != "..")));
         AssertEachBubbleKnowsItsCell();
+
+        // A new drag begun while the last path's bubbles are still popping makes a path of its own.
+        foreach ((int column, int row) in new[] { (0, 6), (1, 6), (2, 6), (2, 5), (1, 5), (0, 5) })
+            Paint(column, row, "A1");
+        Paint(4, 6, "B1");
+        Paint(5, 6, "B2");
+        Run("press 0,6", "move 1,6", "move 2,6", "move 2,5", "move 1,5", "move 0,5", "release");
+        Assert.Contains("Sum: 3\n", Run("press 4,6", "move 5,6"));
+        Assert.Contains("Score: 15\n", Run("release", "wait 1"));
+        Assert.Equal(42, Object.FindObjectsOfType<Box>().Length);
     }
 
     [Fact]
