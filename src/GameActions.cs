@@ -84,6 +84,8 @@ public class GameActions: MonoBehaviour {
         //First Setup
 
         myGame.Load();
+        // Each scene start is a new run, so a second chance used in an earlier one is not carried over.
+        myGame.LastChanceUsed = false;
         isMute = myGame.IsMute;
         SoundButtonOnOff();
 

@@ -147,6 +147,11 @@ public class GameTests : PlayerTests
         Assert.Contains("buttons: Pause, Home, NewGame\n", Run("wait 16"));
         Assert.False(new SaveGame().Load().LastChanceUsed);
         Assert.Contains("HighScore: 3\n", Run("tap Home"));
+
+        // A run that ends after its second chance without another game over leaves the next run its own.
+        Run("tap Start", "wait 31", "tap SecondChance");
+        Program.Start();
+        Assert.Contains("buttons: Pause, SecondChance, TapToContinue\n", Run("tap Start", "wait 31"));
     }
 
     [Fact]
