@@ -361,6 +361,8 @@ public class GameActions: MonoBehaviour {
     public void ToggleSoundOnOff() {
         isMute = !isMute;
         SoundButtonOnOff();
+        myGame.IsMute = isMute;
+        myGame.Save();
         Firebase.Analytics.FirebaseAnalytics.LogEvent("GameScene", "ChangeSound", "ToggleSoundOnOffMethod");
     }
 

@@ -169,6 +169,7 @@ public class GameTests : PlayerTests
 
         Assert.Contains("Sound [Sprites/SoundOff]", Run("tap Sound"));
         Assert.Equal(0, AudioListener.volume);
+        Assert.True(new SaveGame().Load().IsMute);
         Assert.Contains("Sound [Sprites/SoundOn]", Run("tap Sound"));
         Assert.DoesNotContain("PS_Score", Run("tap Resume"));
         Assert.DoesNotContain(time, Run("wait 1"));
