@@ -84,6 +84,10 @@ public class BannerLoader : MonoBehaviour
         } else
         {
             Debug.Log("Revard video not loaded!!!");
+            // Nothing plays, so the show is finished but not earned, and the fresh budget gets a
+            // new load.
+            this.isRewardComplete = true;
+            this.RequestRewardedVideo();
         }
     }
 
@@ -136,6 +140,11 @@ public class BannerLoader : MonoBehaviour
         
         Debug.Log("HandleRewardBasedVideoClosed event received");
         
+        // Closed before the reward: finished but not earned.
+        if (!isRewardSuccess) {
+            isRewardComplete = true;
+        }
+
         // Loads the next video once this one closes, so one is ready for the next ShowRewardVideo.
         this.RequestRewardedVideo();
     }
