@@ -22,7 +22,7 @@ public class Pointer : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		start = new Vector3 (0,0,-1);
+		start = Vector3.zero;
         sumOfCollect = GenerateNumberDisplayer();
         HideNumberDisplayer();
     }
