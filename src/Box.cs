@@ -48,6 +48,7 @@ public class Box : MonoBehaviour
             Number = 10;
             isMultiplier = true;
             path += "x_x"; //Sprites/Numbers/x_x
+            SelectedNumber = Resources.Load<Sprite>(path);
             SelectedColor = Resources.Load<Sprite>("Sprites/Boxes/Xbox");
         }
 

@@ -89,7 +89,7 @@ public class GameActions: MonoBehaviour {
         isMute = myGame.IsMute;
         SoundButtonOnOff();
 
-        Firebase.Analytics.FirebaseAnalytics.SetCurrentScreen("StartScene", "EnteranceActions");
+        Firebase.Analytics.FirebaseAnalytics.SetCurrentScreen("GameScene", "GameActions");
         Firebase.Analytics.FirebaseAnalytics.LogEvent("GameScene", "GameActions", "Start");
     }
 
