@@ -26,7 +26,7 @@ public class Boxer : MonoBehaviour {
 	private float bYoffset = -0.99000007f;
 	private float cXoffset = 1f;
 	private float cYoffset = -1.02f;
-	private float cXrange = 0.1f;
+	private float cYshift = 0.1f;
 
 
     [HideInInspector]
@@ -155,7 +155,7 @@ public class Boxer : MonoBehaviour {
         bonusCount += _bonusCount;
     }
 
-    public void GenerateBoxCoinatiners() {
+    public void GenerateBoxContainers() {
         containers = new List<BoxContainer>();
         for (int i = 0; i < maxRow; i++)
         {
@@ -163,7 +163,7 @@ public class Boxer : MonoBehaviour {
             {
                 GameObject go = Instantiate(containerRef);
                 go.transform.SetParent(gameArea);
-                go.transform.localPosition = new Vector3(j * cXoffset, i * cYoffset + cXrange, -1);
+                go.transform.localPosition = new Vector3(j * cXoffset, i * cYoffset + cYshift, -1);
                 BoxContainer container = go.GetComponent<BoxContainer>();
                 container.col = j;
                 container.row = i;
