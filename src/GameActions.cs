@@ -40,7 +40,7 @@ public class GameActions: MonoBehaviour {
     Boxer boxer;
 
     [HideInInspector] public SaveGame myGame = new SaveGame();
-    float temp;
+    float elapsed;
     int timer = 30;
 
     [HideInInspector] public int minNumber = 1;
@@ -76,7 +76,7 @@ public class GameActions: MonoBehaviour {
         boxer = GetComponent<Boxer>();
         // Boxer gets its back-reference before generating boxes.
         boxer.main = this;
-        boxer.GenerateBoxCoinatiners();
+        boxer.GenerateBoxContainers();
         boxer.GenerateInitialBoxes(1);
         boxer.SetLevelBonusCount(level + 1);
 
@@ -96,10 +96,10 @@ public class GameActions: MonoBehaviour {
 
     void Update() {
         if (!gamePaused) {
-            temp += Time.deltaTime;
-            if (temp >= 1) {
+            elapsed += Time.deltaTime;
+            if (elapsed >= 1) {
                 timer--;
-                temp = 0;
+                elapsed = 0;
 
                 // The timer shows 0 for a full second before the check, so a round of 30 lasts
                 // about 31 seconds. The check always sets timer to 30 or 0, so -1 is never
@@ -165,8 +165,8 @@ public class GameActions: MonoBehaviour {
     }
 
     void CheckTimeAndSetAlarm() {
-        if (!IsTargetCathed()) {
-            PlayLastFourMinute();
+        if (!IsTargetCaught()) {
+            PlayLastFourSeconds();
             GU_TimeText.color = Color.red;
         }
     }
@@ -174,7 +174,7 @@ public class GameActions: MonoBehaviour {
     void CheckAndMakeNewLevel() {
         // Order matters: level is raised before SetTarget, so the new round's increment uses the
         // new level.
-        if (IsTargetCathed()) {
+        if (IsTargetCaught()) {
             GU_TimeText.color = Color.white;
             level++;
             timer = timeRange;
@@ -233,7 +233,7 @@ public class GameActions: MonoBehaviour {
         }
     }
 
-    bool IsTargetCathed() {
+    bool IsTargetCaught() {
         bool returnValue = true;
         // Reaching exactly the target counts as caught.
         if (point < target)
@@ -243,7 +243,7 @@ public class GameActions: MonoBehaviour {
 
     //*********Play****
 
-    void PlayLastFourMinute() {
+    void PlayLastFourSeconds() {
         audioSource.PlayOneShot(last4Second, 1f);
     }
 
@@ -294,7 +294,7 @@ public class GameActions: MonoBehaviour {
 
     void GameOverAct() {
         SaveGame();
-        CheckSecondChange();
+        CheckSecondChance();
         OpenGameOverWindow(true);
         gamePaused = true;
         isGameOver = true;
@@ -379,28 +379,28 @@ public class GameActions: MonoBehaviour {
         }
     }
 
-    void HideSecondChangeButton() {
+    void HideSecondChanceButton() {
         GO_NewGameButton.gameObject.SetActive(true);
         GO_HomeButton.gameObject.SetActive(true);
         GO_SecondChanceButton.gameObject.SetActive(false);
         GO_TapToContinueButton.gameObject.SetActive(false);
     }
 
-    void ShowSecondChangeButton() {
+    void ShowSecondChanceButton() {
         GO_NewGameButton.gameObject.SetActive(false);
         GO_HomeButton.gameObject.SetActive(false);
         GO_SecondChanceButton.gameObject.SetActive(true);
         GO_TapToContinueButton.gameObject.SetActive(true);
     }
 
-    void CheckSecondChange() {
+    void CheckSecondChance() {
         // A second chance is offered only when none was used in this run and fewer than 8 reward
         // loads have failed.
         if (!(myGame.LastChanceUsed) && bannerLoader.faildRewardLoad<8) {  //IS SHOWED
-            ShowSecondChangeButton();
+            ShowSecondChanceButton();
         }
         else {
-            HideSecondChangeButton();
+            HideSecondChanceButton();
             // With the chance spent or unavailable, the flag is cleared and saved so the next run
             // can be offered one again.
             myGame.LastChanceUsed = false;
@@ -417,7 +417,7 @@ public class GameActions: MonoBehaviour {
     public void FailsRewardVideo() {
         Firebase.Analytics.FirebaseAnalytics.LogEvent("GameScene", "StopedRewardVideoFromPlayer", "FailsRewardVideoMethod");
         GamePauseWindow.gameObject.SetActive(false);
-        HideSecondChangeButton();
+        HideSecondChanceButton();
         // The score, level and timer are zeroed here, while the game stays paused with only the
         // new game and home buttons showing.
         GameOverAfterSecondChance();
