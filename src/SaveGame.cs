@@ -79,12 +79,9 @@ public class SaveGame
         GameMaxNumber = PlayerPrefs.GetInt("GameBallCount");
         GameLevelId = PlayerPrefs.GetInt("GameLevelId");
         GameTimeCount = PlayerPrefs.GetInt("GameTimeCount");
-        int x1 = PlayerPrefs.GetInt("IsSavedGame");
-        int x2 = PlayerPrefs.GetInt("IsMute");
-        int x3 = PlayerPrefs.GetInt("LastChanceUsed");
-        IsSavedGame = x1 == 0 ? false : true;
-        IsMute = x2 == 0 ? false : true;
-        LastChanceUsed = x3 == 0 ? false : true;
+        IsSavedGame = PlayerPrefs.GetInt("IsSavedGame") != 0;
+        IsMute = PlayerPrefs.GetInt("IsMute") != 0;
+        LastChanceUsed = PlayerPrefs.GetInt("LastChanceUsed") != 0;
 
         HighScore = PlayerPrefs.GetInt("HighScore");
         MaxNumber = PlayerPrefs.GetInt("MaxNumber");
