@@ -40,7 +40,6 @@ public class Box : MonoBehaviour
             isMultiplier = false;
             // Example: colorIndex 2, Number 5 gives "Sprites/Numbers/3_4".
             path += (colorIndex + 1) + "_" + (Number - 1); //Sprites/Numbers/1_0
-            SelectedNumber = Resources.Load<Sprite>(path);
         }
         else
         {
@@ -48,9 +47,10 @@ public class Box : MonoBehaviour
             Number = 10;
             isMultiplier = true;
             path += "x_x"; //Sprites/Numbers/x_x
-            SelectedNumber = Resources.Load<Sprite>(path);
             SelectedColor = Resources.Load<Sprite>("Sprites/Boxes/Xbox");
         }
+
+        SelectedNumber = Resources.Load<Sprite>(path);
 
         var numberRenderer = numberTransform.GetComponent<SpriteRenderer>();
         numberRenderer.sprite = SelectedNumber;
